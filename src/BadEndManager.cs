@@ -21,6 +21,24 @@ public class BadEndManager : MonoBehaviour {
     private int count;
 
     /// <summary>
+    /// The first line shows when the scene starts; each advance shows the next through
+    /// Conversation, and after the last the result shows.
+    /// </summary>
+    private void Start() {
+        Conversation = InputText;
+        Conversation(serif[count]);
+    }
+    private void AdbanceText() {
+        count++;
+        if (count < serif.Count) {
+            Conversation(serif[count]);
+        } else {
+            adbance.SetActive(false);
+            StartCoroutine(ShowResult());
+        }
+    }
+
+    /// <summary>
     /// When count is 5 the text is set without the fade, so the advance button's visibility is left
     /// unchanged.
     /// </summary>

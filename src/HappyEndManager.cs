@@ -16,6 +16,10 @@ public partial class HappyEndManager : MonoBehaviour {
 	[SerializeField] private UI2DSprite[] btns;
 	private int count;
 
+	private void Start() {
+		StartCoroutine(StartEnding());
+	}
+
 	/// <summary>
 	/// picture[0] fades out while picture[1] fades in; the next step waits only on picture[1]'s
 	/// fade. Both fades last one second, so they finish together.
@@ -31,6 +35,18 @@ public partial class HappyEndManager : MonoBehaviour {
 
 		adbance.SetActive(true);
 		AdbanceText();
+	}
+
+	/// <summary>
+	/// Each tap of the advance button shows the next line; after the last, the closing text.
+	/// </summary>
+	private void AdbanceText() {
+		if (count < serif.Count) {
+			text.text = serif[count];
+			count++;
+		} else {
+			StartCoroutine(ShowLastText());
+		}
 	}
 
 	/// <summary>

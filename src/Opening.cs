@@ -43,6 +43,7 @@ public class Opening : MonoBehaviour {
 		StartCoroutine(
 			MyEffect.AlphaFade(fadeSprite, 1.5f, 255f, () => {
 				MyExtention.InVailCollider(fadeSprite);
+				Application.LoadLevel("Stage1");
 			})
 		);
 	}

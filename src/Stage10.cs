@@ -109,6 +109,36 @@ public partial class Stage10 : GameManager
         }
     }
     
+    private void BeetLeftLamp()
+    {
+        isBeetLeft = true;
+        MyExtention.SetActive(lampLight[0], true);
+        BrakeBall();
+    }
+    
+    private void BeetRightLamp()
+    {
+        isBeetRight = true;
+        MyExtention.SetActive(lampLight[1], true);
+        BrakeBall();
+    }
+    
+    private void BrakeBall()
+    {
+        // With both lamps lit, the yellow ball breaks.
+        if(!isBeetLeft || !isBeetRight) return;
+        isBrakeBall = true;
+        MyExtention.SetActive(yellowBall, false);
+    }
+    
+    private void BlackOut()
+    {
+        tk2dFade.SetActive(true);
+        tk2dFade.Black();
+        tk2dFade.InVisible();
+        StartCoroutine(MyEffect.AlphaFade(tk2dFade, 1f, 255f, null));
+    }
+    
     private void GetKey(Transform _hit)
     {
         MyExtention.SetActive(_hit, false);

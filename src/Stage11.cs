@@ -55,6 +55,7 @@ public class Stage11 : GameManager
         // completes.
         yield return StartCoroutine(MyEffect.ColorFade(sprite, 1f, 0f, 0f, 0f,null));
         yield return StartCoroutine(MyEffect.AlphaFade(sprite, 1f, 0f,() => MyExtention.SetActive(sprite, false)));
+        isEscape = true;
     }
     
     private IEnumerator GetPipe()

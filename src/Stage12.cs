@@ -70,6 +70,19 @@ public partial class Stage12 : GameManager
         else                    ChangeLquidColor();
     }
     
+    private void ChangeLquidColor()
+    {
+        // The liquid turns pink.
+        StartCoroutine(MyEffect.ColorFade(liquid, 0.6f, 255f, 105f, 180f, null));
+        isAddLiquid = true;
+    }
+    
+    private void GetPinkLiquid()
+    {
+        itemManager.ItemGet(0, SoundSwitch.ON, ItemManager.ScreenUp.On);
+        isGetPinkLiquid = true;
+    }
+    
     protected override void MariaSerif()
     {
         // Once the talk has ended, further taps only continue a conversation that is still set.

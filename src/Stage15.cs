@@ -269,6 +269,7 @@ public partial class Stage15:GameManager {
 		var face= LoadStageFace(3,eventSerifCount);
 		serifManager.SetText(text);serifManager.SetCharacter(chara);serifManager.SetCharaFace(chara,face);
 		if(eventSerifCount==0) {
+			ConverSation = GetKeyEvent;
 			setModeForGimmic = OnUpSerif.OFF;
 			serifManager.EnableUpSerif(string.Empty,GameTextData.CharaName.O_gami);
 			serifManager.EnabledAdbanceBtn();
@@ -280,6 +281,37 @@ public partial class Stage15:GameManager {
 			ConverSation = null;
 			return ;
 		}eventSerifCount++;
+	}
+	//脱出のセリフ達、最後に次へ
+	void TrueEndEvent() {
+		if(PlayEventSerif(4)) {
+			GoTrueEnd();
+			StageClear();
+		}
+	}
+	//脱出失敗のセリフ達、最後にバッドエンドへ
+	void BadEndEvent() {
+		if(PlayEventSerif(5))
+			StartCoroutine(MyEffect.AlphaFade(uiManager.fadeAnime,2f,255f,()=>{Application.LoadLevel("BadEnd");}));
+	}
+	// One line of conversation _no a call, as in GetKeyEvent; true on the call that closes it.
+	bool PlayEventSerif(int _no) {
+		var text=LoadStageConversation(_no,eventSerifCount);
+		var chara= LoadStageConversationChara(_no,eventSerifCount);
+		var face= LoadStageFace(_no,eventSerifCount);
+		serifManager.SetText(text);serifManager.SetCharacter(chara);serifManager.SetCharaFace(chara,face);
+		if(eventSerifCount==0) {
+			setModeForGimmic = OnUpSerif.OFF;
+			serifManager.EnableUpSerif(string.Empty,GameTextData.CharaName.O_gami);
+			serifManager.EnabledAdbanceBtn();
+		}else if(eventSerifCount==GetSerifLength(_no)){
+			setModeForGimmic = OnUpSerif.On;
+			serifManager.DisabledAdbanceBtn();
+			eventSerifCount = 0;
+			ConverSation = null;
+			return true;
+		}eventSerifCount++;
+		return false;
 	}
 	//外に出たときのセリフ達
 	void OutSideEvent() {
@@ -327,6 +359,7 @@ public partial class Stage15:GameManager {
 		yield return StartCoroutine(MyEffect.AlphaFade(tk2dFade,0.3f,0,null));
 		if(eventPicture[0].ActiveSelf())
 			eventPicture[0].SetActive(false);
+		isEndFindEvent = true;
 		btnManager.DisableDefece();
 	}
 	//一次ストーリー

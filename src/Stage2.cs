@@ -50,6 +50,11 @@ public partial class Stage2:GameManager {
 		if (MyMath.Abs (direction.x) > judgeRange)
 			TurnStepMat ();
 	}
+	//上の足場を90度回す
+	void TurnStepMat() {
+		Vector3 z = upMat.transform.eulerAngles;
+		upMat.transform.localRotation = Quaternion.Euler(0,0, z.z + 90f);
+	}
 	//持ち手を表示する行為
 	void GetHandle() {
 		// Guarded by the flag so the handles are only shown once.

@@ -132,6 +132,8 @@ public class Stage4:GameManager {
 		var chara= LoadStageConversationChara(3,mirrorEventCount);
 		var face= LoadStageFace(3,mirrorEventCount);
 		if(mirrorEventCount==0) {
+			ConverSation = MirrorEvent;
+			isTapMirror = true;
 			setModeForGimmic = OnUpSerif.OFF;
 			// The characters are hidden first, so the mirror scene starts without them.
 			serifManager.HideChara();

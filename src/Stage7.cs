@@ -82,6 +82,12 @@ public partial class Stage7: GameManager {
 		}
 	}
 	
+	private void OpenTenkeyBox() {
+		isOpenBox = true;
+		MyExtention.SetActive(bgTenkeyBox, false);
+		MyExtention.SetActive(tenkeyBox, true);//開いた箱
+	}
+	
 	private void OpenChildRoom(Transform _hit) {
 		//鍵を使ったかどうか
 		if (itemManager.UseItemCheck("st7_key")) {
@@ -137,6 +143,7 @@ public partial class Stage7: GameManager {
 		// Same pattern as the start dialogue: step 0 enters the mode, and the step equal to
 		// GetSerifLength(4) leaves it.
 		if (solcieEventCount == 0) {
+			ConverSation = new System.Action(SolcieEvent);
 			setModeForGimmic = OnUpSerif.OFF;
 			serifManager.EnableUpSerif(string.Empty, GameTextData.CharaName.O_gami);
 			serifManager.EnabledAdbanceBtn();
@@ -154,6 +161,32 @@ public partial class Stage7: GameManager {
 		}
 		
 		solcieEventCount++;
+	}
+	
+	//帽子を渡すイベント：渡し終わるとシュルツの流血もイベントに変化する
+	private void PassHatEvent() {
+		string _serif = LoadStageConversation(2, passEventCount);
+		GameTextData.CharaName _chara = LoadStageConversationChara(2, passEventCount);
+		GameTextData.CharaFaceType _face = LoadStageFace(2, passEventCount);
+		
+		serifManager.SetText(_serif);
+		serifManager.SetCharacter(_chara);
+		serifManager.SetCharaFace(_chara, _face);
+		
+		if (passEventCount == 0) {
+			setModeForGimmic = OnUpSerif.OFF;
+			itemManager.UseItemViewDisable("chara_hat");//帽子を渡す
+			serifManager.EnableUpSerif(string.Empty, GameTextData.CharaName.O_gami);
+			serifManager.EnabledAdbanceBtn();
+		} else if (passEventCount == GetSerifLength(2)) {
+			setModeForGimmic = OnUpSerif.On;
+			serifManager.DisabledAdbanceBtn();
+			isPassHat = true;
+			ConverSation = null;//一回だけ
+			FadeInVolg();
+		}
+		
+		passEventCount++;
 	}
 	
 	//2回目以降の調べたセリフ

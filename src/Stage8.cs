@@ -56,6 +56,11 @@ public partial class Stage8 : GameManager {
 		}
 	}
 	
+	private void OpenBox(Transform _hit) {
+		isOpenBox = true;
+		serifManager.SetText(LoadCommomSerif(9));//開いたセリフ
+	}
+	
 	private IEnumerator MakeHoleYard(Transform _hit) {
 		//下に入る演出
 		serifManager.SetText(LoadStageSerif(0));//下から入るセリフ

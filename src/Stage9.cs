@@ -49,6 +49,16 @@ public partial class Stage9 : GameManager {
 		}
 	}
 	
+	private void OpenBox() {
+		isOpenBox = true;
+		serifManager.SetText(LoadCommomSerif(9));//開いたセリフ
+	}
+	
+	private void Getjewel() {
+		itemManager.ItemGet(2, GameTextData.SoundSwitch.ON, ItemManager.ScreenUp.On);
+		isGetJewel = true;
+	}
+	
 	private void RemoveCover(Transform _hit) {
 		MyExtention.SetActive(_hit, false);
 		MyExtention.VailCollider(itemKey);//カバー開けた後にクリック可能にする

@@ -79,6 +79,11 @@ public partial class UIManager : Singleton<UIManager> {
 	}
 
 
+	private void Start() {
+		Avtivation();
+		StartCoroutine(DisableJoint());
+	}
+
 	private void Avtivation() {
 		for (int index = 0; index < inActivs.Length; index++) {
 			if (this.inActivs[index] != null && !this.inActivs[index].activeSelf) {
@@ -205,6 +210,12 @@ public partial class UIManager : Singleton<UIManager> {
 	}
 
 	public bool isViewHint { get; private set; }
+
+	private void HintView(bool _view) {
+		hint.SetActive(_view);
+		hintObj.SetActive(_view);
+		isViewHint = _view;
+	}
 
 	#region EnableUIInput
 	public void EnableUIInput() {

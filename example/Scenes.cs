@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The scenes as the editor would hold them: the build list, the components of each scene's
+/// root objects, the inspector values the jobs need, and what starts hidden or untappable.
+/// </summary>
+public static class Scenes {
+	public static readonly string[] Stages = Enumerable.Range(1, 15).Select(n => "Stage" + n).ToArray();
+
+	public static void Setup() {
+		Harness.BuildList = new[] { "Title", "Opening" }.Concat(Stages).Concat(new[] { "HappyEnd", "Ending", "BadEnd" }).ToArray();
+		Harness.Scenes["Title"] = new Type[0];
+		Harness.Scenes["Opening"] = new[] { typeof(Opening) };
+		Harness.Scenes["HappyEnd"] = new[] { typeof(HappyEndManager) };
+		Harness.Scenes["Ending"] = new[] { typeof(Ending) };
+		Harness.Scenes["BadEnd"] = new[] { typeof(BadEndManager) };
+		foreach (string stage in Stages) {
+			Harness.Scenes[stage] = new[] { typeof(GameManager).Assembly.GetType(stage), typeof(BtnManager), typeof(SerifManager), typeof(ItemManager), typeof(PlayerAction),
+				typeof(UIManager), typeof(StageManager), typeof(Effect), typeof(AdManager) };
+			Harness.Inspector[(stage, "BtnManager", "btn")] = new[] { "BtnLeft", "BtnRight", "BtnReturn", "BtnClose" };
+			Harness.Hidden[stage] = new[] { "clearBtns", "announs", "uiInput", "hint", "hintObj", "adbanceBtn", "screenUpItem", "maria" };
+		}
+		Tenkey("Stage5", 5, 2, 8, 1);
+		Tenkey("Stage7", 3, 1, 4);
+		Tenkey("Stage8", 0, 9, 2, 6);
+		Tenkey("Stage10", 7, 7, 3);
+		Tenkey("Stage12", 4, 0, 6, 2);
+		Tenkey("Stage14", 6, 1, 9);
+		Tenkey("Stage15", 2, 5, 5, 0);
+		Harness.Inspector[("Stage3", "Stage3", "shortPinAnswer")] = 3f;
+		Harness.Inspector[("Stage3", "Stage3", "longPinAnswer")] = 6f;
+		Harness.Inspector[("Stage3", "BtnManager", "gimmic")] = new[] { "UpUnderClock" };
+		Harness.Inspector[("Stage2", "Stage2", "handle")] = new[] { "handle0", "handle1" };
+		Harness.Inspector[("HappyEnd", "HappyEndManager", "serif")] = new List<string> { "The town was bright again.", "We walked home together." };
+		Harness.Inspector[("BadEnd", "BadEndManager", "serif")] = new List<string> { "The door would not open.", "The house kept us.", "No one came." };
+
+		Hide("Stage2", "handle0", "handle1");
+		Hide("Stage7", "tenkeyBox", "bgVolg1");
+		Hide("Stage10", "lampLight0", "lampLight1");
+		Hide("Stage15", "eventPicture0");
+		Harness.Hidden["HappyEnd"] = new[] { "adbance" };
+		Harness.Untappable["Stage5"] = new[] { "shelfDoor", "bgKey" };
+		Harness.Untappable["Stage8"] = new[] { "yardHole" };
+		Harness.Untappable["Stage9"] = new[] { "backSideCover", "itemKey" };
+		Harness.Untappable["Stage10"] = new[] { "shelfDoor", "itemKinfe" };
+		Harness.Untappable["Stage14"] = new[] { "hexaBox" };
+		Harness.Untappable["Stage15"] = new[] { "prisonDoor", "masterRoomShelf" };
+	}
+
+	private static void Tenkey(string _stage, params int[] _answer) {
+		Harness.Inspector[(_stage, _stage, "tenkeyAnswer")] = _answer;
+	}
+	private static void Hide(string _stage, params string[] _names) {
+		Harness.Hidden[_stage] = Harness.Hidden[_stage].Concat(_names).ToArray();
+	}
+}
