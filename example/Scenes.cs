@@ -42,6 +42,9 @@ public static class Scenes {
 		Hide("Stage10", "lampLight0", "lampLight1");
 		Hide("Stage15", "eventPicture0");
 		Harness.Hidden["HappyEnd"] = new[] { "adbance" };
+		Harness.Untappable["HappyEnd"] = Names("btns");
+		Harness.Untappable["BadEnd"] = Names("btns");
+		Harness.Untappable["Ending"] = Names("resultBtns");
 		Harness.Untappable["Stage5"] = new[] { "shelfDoor", "bgKey" };
 		Harness.Untappable["Stage8"] = new[] { "yardHole" };
 		Harness.Untappable["Stage9"] = new[] { "backSideCover", "itemKey" };
@@ -52,6 +55,9 @@ public static class Scenes {
 
 	private static void Tenkey(string _stage, params int[] _answer) {
 		Harness.Inspector[(_stage, _stage, "tenkeyAnswer")] = _answer;
+	}
+	private static string[] Names(string _field) {
+		return Enumerable.Range(0, Harness.ArrayLength).Select(i => _field + i).ToArray();
 	}
 	private static void Hide(string _stage, params string[] _names) {
 		Harness.Hidden[_stage] = Harness.Hidden[_stage].Concat(_names).ToArray();

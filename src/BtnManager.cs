@@ -27,7 +27,7 @@ public class BtnManager : MonoBehaviour {
 		get { return uIDefenceCollider.ActiveSelf() && uIDefenceCollider.collider2D.enabled; }
 	}
 
-	private void Start() {
+	private void Awake() {
 		for (int index = 0; index < room.Length; index++) {
 			room[index].SetActive(index == StateNo);
 		}

@@ -1,9 +1,13 @@
 // Stand-in for the NGUI package: the widgets the game's UI uses, with the colour, text and
-// sprite name a player sees; a change of text or sprite is printed.
+// sprite name a player sees; a change of text or sprite, or one that shows or hides it, is printed.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
-	public Color color = Color.white;
+	private Color tint = Color.white;
+	public Color color {
+		get { return tint; }
+		set { tint = Harness.Tint(this, tint, value); }
+	}
 }
 
 public class UISprite : UIWidget {

@@ -145,7 +145,11 @@ namespace UnityEngine {
 	}
 
 	public class SpriteRenderer : Behaviour {
-		public Color color = Color.white;
+		private Color tint = Color.white;
+		public Color color {
+			get { return tint; }
+			set { tint = Harness.Tint(this, tint, value); }
+		}
 	}
 
 	public class YieldInstruction { }
@@ -241,7 +245,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static float Lerp(float _a, float _b, float _t) {
-			return _a + (_b - _a) * Math.Clamp(_t, 0f, 1f);
+			return _t >= 1f ? _b : _a + (_b - _a) * Math.Clamp(_t, 0f, 1f);
 		}
 	}
 
@@ -374,6 +378,13 @@ namespace UnityEngine {
 				Screen(_line);
 			}
 		}
+		/// <summary>A colour change that makes the object fully seen or unseen is printed.</summary>
+		internal static Color Tint(Object _obj, Color _from, Color _to) {
+			if (_to.a != _from.a && (_to.a == 0f || _to.a == 1f)) {
+				Print(_obj.name + (_to.a == 1f ? " visible" : " invisible"));
+			}
+			return _to;
+		}
 		internal static MethodInfo[] Methods(Type _type, string _name) {
 			List<MethodInfo> found = new List<MethodInfo>();
 			for (Type type = _type; type != null; type = type.BaseType) {
@@ -421,8 +432,8 @@ namespace UnityEngine {
 				}
 			}
 			Message(roots, "Awake");
-			Message(roots, "Start");
 			quiet = false;
+			Message(roots, "Start");
 		}
 		private static void Message(List<Component> _roots, string _method) {
 			foreach (Component root in _roots) {

@@ -2,5 +2,9 @@
 using UnityEngine;
 
 public class tk2dSprite : MonoBehaviour {
-	public Color color = Color.white;
+	private Color tint = Color.white;
+	public Color color {
+		get { return tint; }
+		set { tint = Harness.Tint(this, tint, value); }
+	}
 }
