@@ -39,6 +39,7 @@ public static class Scenes {
 
 		Hide("Stage2", "handle0", "handle1");
 		Hide("Stage7", "tenkeyBox", "bgVolg1");
+		Hide("Stage9", "pictureFrame1");
 		Hide("Stage10", "lampLight0", "lampLight1");
 		Hide("Stage15", "eventPicture0");
 		Harness.Hidden["HappyEnd"] = new[] { "adbance" };

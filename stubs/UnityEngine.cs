@@ -536,7 +536,7 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Taps an object by name ("Tag:Name" first gives it that tag, making a blank scene object
+		/// Taps an object by name ("Tag:Name" first gives it that tag, making a blank scene sprite
 		/// with a Collider where there is none; a bare name the scene lacks is a blank UI button).
 		/// </summary>
 		public static void Tap(string _target) {
@@ -546,6 +546,9 @@ namespace UnityEngine {
 			if (target == null) {
 				target = new GameObject(name);
 				target.AddComponent(parts.Length > 1 ? typeof(Collider) : typeof(Collider2D));
+				if (parts.Length > 1) {
+					target.AddComponent<tk2dSprite>();
+				}
 			}
 			if (parts.Length > 1) {
 				target.tag = parts[0];

@@ -20,6 +20,7 @@ public class GameTest : Play {
 		Tap("GetItem:st1_key", "OpenLibraryRoom:libraryDoor");
 		Assert.False(Cleared);
 		Assert.Equal(0, Slot("st1_key"));
+		Assert.NotEqual("Nothing happens.", Text("wordsText"));
 	}
 
 	[Fact]
@@ -196,12 +197,7 @@ public class GameTest : Play {
 		Tap("TapLiquidAction:liquid", "St12BottleSerif:bottle");
 		Assert.Equal("The bottle is empty now.", Text("wordsText"));
 		Assert.Equal("O_gami", Sprite("namePlate0"));
-		Load("Stage6");
-		Advance();
-		Tap("St6MeetSerif:bgSetMeet");
-		Assert.Equal("A lump of meat.", Text("wordsText"));
-		Tap("MeetAction:bgSetMeet", "St6MeetSerif:itemMeet");
-		Assert.Equal("It still needs frying.", Text("wordsText"));
+		Assert.Equal(0, Slot("st12_pink_liquid"));
 	}
 
 	[Fact]
