@@ -118,12 +118,8 @@ public class GameManager : MonoBehaviour {
 			AnswerCheckForTenkey();
 		}
 	}
+	//答え合わせは各ステージで
 	protected virtual void AnswerCheckForTenkey() {
-		if (tenkeyAnswer.SequenceEqual(tapTenkeyCount)) {
-			MatchTenkey();
-		} else {
-			StartCoroutine(UnMatcTenkey());
-		}
 	}
 	protected virtual void MatchTenkey() {
 		isTenkeyMatch = true;
