@@ -36,9 +36,6 @@ namespace UnityEngine {
 		public bool activeSelf {
 			get { return active; }
 		}
-		public GameObject gameObject {
-			get { return this; }
-		}
 		public void SetActive(bool _value) {
 			if (active == _value) {
 				return;
@@ -98,7 +95,6 @@ namespace UnityEngine {
 		}
 		public string tag {
 			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
 		}
 		public Collider collider {
 			get { return GetComponent<Collider>(); }
