@@ -33,6 +33,8 @@ public static class Scenes {
 		Harness.Inspector[("Stage3", "Stage3", "shortPinAnswer")] = 3f;
 		Harness.Inspector[("Stage3", "Stage3", "longPinAnswer")] = 6f;
 		Harness.Inspector[("Stage3", "BtnManager", "gimmic")] = new[] { "UpUnderClock" };
+		Harness.Inspector[("Stage9", "Stage9", "itemKey")] = "st9_key";
+		Harness.Inspector[("Stage10", "Stage10", "itemKinfe")] = "st10_knife";
 		Harness.Inspector[("Stage2", "Stage2", "handle")] = new[] { "handle0", "handle1" };
 		Harness.Inspector[("HappyEnd", "HappyEndManager", "serif")] = new List<string> { "The town was bright again.", "We walked home together." };
 		Harness.Inspector[("BadEnd", "BadEndManager", "serif")] = new List<string> { "The door would not open.", "The house kept us.", "No one came." };
@@ -48,8 +50,8 @@ public static class Scenes {
 		Harness.Untappable["Ending"] = Names("resultBtns");
 		Harness.Untappable["Stage5"] = new[] { "shelfDoor", "bgKey" };
 		Harness.Untappable["Stage8"] = new[] { "yardHole" };
-		Harness.Untappable["Stage9"] = new[] { "backSideCover", "itemKey" };
-		Harness.Untappable["Stage10"] = new[] { "shelfDoor", "itemKinfe" };
+		Harness.Untappable["Stage9"] = new[] { "backSideCover", "st9_key" };
+		Harness.Untappable["Stage10"] = new[] { "shelfDoor", "st10_knife" };
 		Harness.Untappable["Stage14"] = new[] { "hexaBox" };
 		Harness.Untappable["Stage15"] = new[] { "prisonDoor", "masterRoomShelf" };
 	}

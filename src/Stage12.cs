@@ -79,6 +79,7 @@ public partial class Stage12 : GameManager
     
     private void GetPinkLiquid()
     {
+        if(isGetPinkLiquid) return;
         itemManager.ItemGet(0, SoundSwitch.ON, ItemManager.ScreenUp.On);
         isGetPinkLiquid = true;
     }

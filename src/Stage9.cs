@@ -50,11 +50,16 @@ public partial class Stage9 : GameManager {
 	}
 	
 	private void OpenBox() {
-		isOpenBox = true;
-		serifManager.SetText(LoadCommomSerif(9));//開いたセリフ
+		//鍵を使ったかどうか
+		if (itemManager.UseItemCheck("st9_key")) {
+			itemManager.UseItemViewDisable("st9_key");
+			isOpenBox = true;
+			serifManager.SetText(LoadCommomSerif(9));//開いたセリフ
+		}
 	}
 	
 	private void Getjewel() {
+		if (isGetJewel) return;//一回だけ
 		itemManager.ItemGet(2, GameTextData.SoundSwitch.ON, ItemManager.ScreenUp.On);
 		isGetJewel = true;
 	}

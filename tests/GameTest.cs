@@ -137,7 +137,7 @@ public class GameTest : Play {
 		Load("Stage10");
 		Advance();
 		Code(7, 7, 3);
-		Assert.True(Tappable("shelfDoor") && Tappable("itemKinfe"));
+		Assert.True(Tappable("shelfDoor") && Tappable("st10_knife"));
 		Load("Stage12");
 		Advance();
 		Code(4, 0, 6, 2);
@@ -197,7 +197,8 @@ public class GameTest : Play {
 		Tap("TapLiquidAction:liquid", "St12BottleSerif:bottle");
 		Assert.Equal("The bottle is empty now.", Text("wordsText"));
 		Assert.Equal("O_gami", Sprite("namePlate0"));
-		Assert.Equal(0, Slot("st12_pink_liquid"));
+		Tap("TapLiquidAction:liquid");
+		Assert.Equal(1, Held("st12_pink_liquid"));
 	}
 
 	[Fact]

@@ -72,6 +72,9 @@ public abstract class Play {
 	protected static int Slot(string _item) {
 		return Enumerable.Range(0, Harness.ArrayLength).FirstOrDefault(i => Sprite("itemBox" + i) == _item, -1);
 	}
+	protected static int Held(string _item) {
+		return Enumerable.Range(0, Harness.ArrayLength).Count(i => Sprite("itemBox" + i) == _item);
+	}
 	protected static string Scene {
 		get { return Application.loadedLevelName; }
 	}

@@ -138,9 +138,11 @@ public class RouteTest : Play {
 	}
 
 	[Fact]
-	public void Stage9PinsCoverFrameBoxJewelThenBtnClose2() {
+	public void Stage9PinsCoverKeyOpensTheBoxJewelThenBtnClose2() {
 		Load("Stage9");
 		Advance();
+		Tap("GetItem:st9_key");
+		Assert.Equal(-1, Slot("st9_key"));
 		for (int index = 0; index < 3; index++) {
 			Tap("TakeOffPin:pin" + index);
 		}
@@ -149,16 +151,18 @@ public class RouteTest : Play {
 		Tap("TakeOffPin:pin3");
 		Tap("RemoveCover:backSideCover");
 		Assert.False(Shown("backSideCover"));
-		Assert.True(Tappable("itemKey"));
 		Tap("TurnBackSide:pictureFrame0");
 		Assert.True(Shown("pictureFrame1") && !Shown("pictureFrame0"));
 		Tap("GetPictureFrame:pictureFrame1");
-		Assert.Equal(0, Slot("st9_frame"));
-		Tap("BtnClose2", "TapItemBoxAction:itemBox");
+		Tap("TapItemBoxAction:itemBox", "itemBox0", "TapItemBoxAction:itemBox", "TapItemBoxAction:itemBox");
+		Assert.Equal(0, Held("st9_jewel"));
+		UseItem("st9_key", "BtnClose2");
 		Assert.False(Cleared);
-		Assert.Equal("It opened!", Text("wordsText"));
 		Tap("TapItemBoxAction:itemBox");
-		Assert.Equal(1, Slot("st9_jewel"));
+		Assert.Equal("It opened!", Text("wordsText"));
+		Assert.Equal(0, Held("st9_key"));
+		Tap("TapItemBoxAction:itemBox", "TapItemBoxAction:itemBox");
+		Assert.Equal(1, Held("st9_jewel"));
 		Tap("BtnClose2");
 		Assert.True(Cleared);
 	}
