@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: loads a scene (Title by default) on the engine stand-in and plays it from commands
-/// read one a line: tap Name, tap Tag:Name, swipe dx dy, call Component.Method, wait seconds.
+/// read one a line: tap Name, tap Tag:Name, swipe dx dy, call Component.Method [value], wait seconds.
 /// </summary>
 public static class Program {
 	public static void Main(string[] _args) {
@@ -28,7 +28,7 @@ public static class Program {
 				Harness.Swipe(float.Parse(_words[1]), float.Parse(_words[2]));
 				break;
 			case "call":
-				if (!Harness.Call(_words[1])) {
+				if (!Harness.Call(_words[1], _words.Length > 2 ? string.Join(" ", _words, 2, _words.Length - 2) : null)) {
 					Console.WriteLine("no component " + _words[1]);
 				}
 				break;
@@ -40,7 +40,7 @@ public static class Program {
 				break;
 			}
 		} catch (Exception _error) when (_error is IndexOutOfRangeException || _error is FormatException) {
-			Console.WriteLine("usage: tap Name | tap Tag:Name | swipe dx dy | call Component.Method | wait seconds");
+			Console.WriteLine("usage: tap Name | tap Tag:Name | swipe dx dy | call Component.Method [value] | wait seconds");
 		}
 	}
 }

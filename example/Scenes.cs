@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The scenes as the editor would hold them: the build list, the components of each scene's
-/// root objects, the inspector values the jobs need, and what starts hidden or untappable.
+/// root objects, the inspector values the jobs need, and what starts hidden, untappable or unseen.
 /// </summary>
 public static class Scenes {
 	public static readonly string[] Stages = Enumerable.Range(1, 15).Select(n => "Stage" + n).ToArray();
@@ -39,12 +39,20 @@ public static class Scenes {
 		Harness.Inspector[("HappyEnd", "HappyEndManager", "serif")] = new List<string> { "The town was bright again.", "We walked home together." };
 		Harness.Inspector[("BadEnd", "BadEndManager", "serif")] = new List<string> { "The door would not open.", "The house kept us.", "No one came." };
 
+		Hide("Stage1", "announsArrow1", "announsArrow2");
 		Hide("Stage2", "handle0", "handle1");
 		Hide("Stage7", "tenkeyBox", "bgVolg1");
+		Hide("Stage6", "itemMeet");
 		Hide("Stage9", "pictureFrame1");
-		Hide("Stage10", "lampLight0", "lampLight1");
-		Hide("Stage15", "eventPicture0");
+		Hide("Stage10", "lampLight0", "lampLight1", "bgFolmeed");
+		Hide("Stage15", "eventPicture0", "burnBg0", "burnBg1", "burnBg2", "fire");
 		Harness.Hidden["HappyEnd"] = new[] { "adbance" };
+		Harness.Transparent["HappyEnd"] = new[] { "picture1", "lastText", "logo0", "logo1", "btnFrame" };
+		Harness.Transparent["BadEnd"] = new[] { "logo", "btnFrame" };
+		Harness.Transparent["Ending"] = Names("resultBtns").Concat(new[] { "bgCastleTown", "resultBg" }).ToArray();
+		Harness.Transparent["Stage4"] = new[] { "announsLight" };
+		Harness.Transparent["Stage5"] = new[] { "hintMark" };
+		Harness.Transparent["Stage15"] = new[] { "eventPicture1", "folEye" };
 		Harness.Untappable["HappyEnd"] = Names("btns");
 		Harness.Untappable["BadEnd"] = Names("btns");
 		Harness.Untappable["Ending"] = Names("resultBtns");

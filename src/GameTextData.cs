@@ -85,8 +85,8 @@ namespace GameTextData {
 			} },
 			{ "Stage4", new[] {
 				Talk("O_gami/Normal/A mirror room.", "Folmeed/Normal/Don't trust the mirror.", "O_gami/Normal/I'll be careful."),
-				Talk("Volg/Angry/Who are you?", "O_gami/Surprise/Just passing through.", "Volg/Normal/Hmm.", "O_gami/Normal/Can you help me?", "Volg/Normal/Follow me.", "Volg/Normal/This way.", "Volg/Smile/Here we are.", "O_gami/Smile/Thanks."),
-				Talk("Folmeed/Normal/Talk to Volg first."),
+				Talk("Volg/Angry/Who are you?", "Volg/Normal/Hmm...", "O_gami/Surprise/Just passing through.", "O_gami/Normal/Can you help me?", "Volg/Normal/Follow me.", "Volg/Normal/This way.", "Volg/Smile/Here we are.", "O_gami/Smile/Thanks."),
+				Talk("Folmeed/Normal/Volg is on our side now."),
 				Talk("O_gami/Surprise/Something moved in the mirror.", "Folmeed/Angry/A devil's face!", "O_gami/Normal/It's gone now."),
 				Talk("Folmeed/Normal/Listen.", "Folmeed/Smile/Watch the window.", "O_gami/Normal/The window, then."),
 			} },

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -67,13 +68,15 @@ namespace UnityEngine {
 			bool received = false;
 			foreach (Component component in components.ToArray()) {
 				MethodInfo[] methods = Harness.Methods(component.GetType(), _method);
-				MethodInfo method = methods.FirstOrDefault(m => m.GetParameters().Length == 1 && _value != null && m.GetParameters()[0].ParameterType.IsInstanceOfType(_value))
+				// A whole number serves a float parameter, as an animation event's number does.
+				object value = _value is int && methods.Any(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(float)) ? (float)(int)_value : _value;
+				MethodInfo method = methods.FirstOrDefault(m => m.GetParameters().Length == 1 && value != null && m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
 					?? methods.FirstOrDefault(m => m.GetParameters().Length == 0);
 				if (method == null) {
 					continue;
 				}
 				received = true;
-				object result = method.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { _value });
+				object result = Harness.Invoke(method, component, method.GetParameters().Length == 0 ? null : new[] { value });
 				if (result is IEnumerator) {
 					((MonoBehaviour)component).StartCoroutine((IEnumerator)result);
 				}
@@ -172,7 +175,13 @@ namespace UnityEngine {
 			get { return Harness.time >= wakeTime && Harness.frame >= wakeFrame && (waitFor == null || waitFor.done); }
 		}
 		internal void Step() {
-			if (!routine.MoveNext()) {
+			try {
+				if (!routine.MoveNext()) {
+					done = true;
+					return;
+				}
+			} catch (Exception _error) {
+				Harness.Error(_error);
 				done = true;
 				return;
 			}
@@ -353,6 +362,8 @@ namespace UnityEngine {
 		/// <summary>Per scene, objects that start hidden, and objects whose collider starts off.</summary>
 		public static Dictionary<string, string[]> Hidden = new Dictionary<string, string[]>();
 		public static Dictionary<string, string[]> Untappable = new Dictionary<string, string[]>();
+		/// <summary>Per scene, objects whose colour starts at alpha 0, to be faded in.</summary>
+		public static Dictionary<string, string[]> Transparent = new Dictionary<string, string[]>();
 		public static Action<string> Screen = Console.WriteLine;
 		public const int ArrayLength = 20;
 		public const float step = 0.02f;
@@ -380,6 +391,18 @@ namespace UnityEngine {
 				Print(_obj.name + (_to.a == 1f ? " visible" : " invisible"));
 			}
 			return _to;
+		}
+		/// <summary>A script's exception is logged as one line and the play goes on, as the engine does.</summary>
+		internal static void Error(Exception _error) {
+			Screen("error: " + _error.Message);
+		}
+		internal static object Invoke(MethodInfo _method, object _target, object[] _args) {
+			try {
+				return _method.Invoke(_target, _args);
+			} catch (TargetInvocationException _error) {
+				Error(_error.InnerException);
+				return null;
+			}
 		}
 		internal static MethodInfo[] Methods(Type _type, string _name) {
 			List<MethodInfo> found = new List<MethodInfo>();
@@ -419,22 +442,34 @@ namespace UnityEngine {
 			foreach (Component root in roots) {
 				Fill(root, roots);
 			}
-			foreach (string name in Hidden.ContainsKey(_scene) ? Hidden[_scene] : new string[0]) {
+			foreach (string name in Listed(Hidden)) {
 				Find(name).SetActive(false);
 			}
-			foreach (string name in Untappable.ContainsKey(_scene) ? Untappable[_scene] : new string[0]) {
+			foreach (string name in Listed(Untappable)) {
 				foreach (Behaviour collider in Find(name).components.Where(c => c is Collider || c is Collider2D)) {
 					collider.enabled = false;
+				}
+			}
+			foreach (string name in Listed(Transparent)) {
+				foreach (Component widget in Find(name).components) {
+					PropertyInfo color = widget.GetType().GetProperty("color");
+					if (color != null) {
+						Color tint = (Color)color.GetValue(widget);
+						color.SetValue(widget, new Color(tint.r, tint.g, tint.b, 0f));
+					}
 				}
 			}
 			Message(roots, "Awake");
 			quiet = false;
 			Message(roots, "Start");
 		}
+		private static string[] Listed(Dictionary<string, string[]> _lists) {
+			return _lists.ContainsKey(scene) ? _lists[scene] : new string[0];
+		}
 		private static void Message(List<Component> _roots, string _method) {
 			foreach (Component root in _roots) {
 				MethodInfo method = Methods(root.GetType(), _method).FirstOrDefault();
-				object result = method == null ? null : method.Invoke(root, null);
+				object result = method == null ? null : Invoke(method, root, null);
 				if (result is IEnumerator) {
 					((MonoBehaviour)root).StartCoroutine((IEnumerator)result);
 				}
@@ -498,7 +533,7 @@ namespace UnityEngine {
 				foreach (Component component in gameObject.components.ToArray()) {
 					MethodInfo update = component is MonoBehaviour ? Methods(component.GetType(), "Update").FirstOrDefault() : null;
 					if (update != null && ((Behaviour)component).enabled) {
-						update.Invoke(component, null);
+						Invoke(update, component, null);
 					}
 				}
 			}
@@ -564,14 +599,19 @@ namespace UnityEngine {
 			pointerUp = true;
 			Run();
 		}
-		/// <summary>Sends "Component.Method" as a message, as a button or an animation event does; false when there is no such component.</summary>
-		public static bool Call(string _target) {
+		/// <summary>
+		/// Sends "Component.Method" as a message, as a button or an animation event does, with _value
+		/// as an int where it parses as one, else a float, else the text; false when there is no such component.
+		/// </summary>
+		public static bool Call(string _target, string _value = null) {
 			string[] parts = _target.Split('.');
 			GameObject target = parts.Length == 2 ? objects.FirstOrDefault(o => o.components.Any(c => c.GetType().Name == parts[0])) : null;
 			if (target == null) {
 				return false;
 			}
-			target.SendMessage(parts[1]);
+			int whole;
+			float number;
+			target.SendMessage(parts[1], _value == null ? null : int.TryParse(_value, out whole) ? whole : float.TryParse(_value, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : (object)_value);
 			Run();
 			return true;
 		}

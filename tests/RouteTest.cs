@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -56,15 +57,17 @@ public class RouteTest : Play {
 		Assert.True(Shown("room5"));
 		Assert.Equal("Thanks.", Text("wordsText"));
 		Tap("FolmeedSerif:folmeed");
-		Assert.Equal("Talk to Volg first.", Text("upSerif"));
+		Assert.Equal(("Volg is on our side now.", "Folmeed"), (Text("upSerif"), Sprite("upSerifChara")));
+		Tap("VolgSerif:volg");
+		Assert.Equal(("Hmm...", "Volg"), (Text("upSerif"), Sprite("upSerifChara")));
 		Tap("MirrorEvent:mirror");
 		Assert.Equal(2, Advance());
 		Tap("AnnounsWindow:window");
-		Assert.Equal(1f, Colour("announsLight").a);
 		Tap("FolmeedSerif:folmeed");
 		Assert.Equal(2, Advance());
+		Assert.DoesNotContain("announsLight visible", screen);
 		Tap("AnnounsWindow:window");
-		Assert.Equal(0f, Colour("announsLight").a);
+		Assert.Equal(new[] { "announsLight visible", "announsLight invisible" }, screen.Where(l => l.StartsWith("announsLight")));
 	}
 
 	[Fact]
@@ -182,7 +185,7 @@ public class RouteTest : Play {
 		Tap("St10BallSerif:ball");
 		Assert.Equal("The ball broke.", Text("wordsText"));
 		Tap("FolmeedSerif:folmeed");
-		Assert.False(Shown("adbanceBtn"));
+		Assert.False(Shown("adbanceBtn") || Shown("bgFolmeed"));
 		Tap("VolgSerif:volg");
 		Assert.Equal(2, Advance());
 		Assert.True(Shown("bgFolmeed"));
@@ -265,6 +268,21 @@ public class RouteTest : Play {
 		}
 		Tap("BtnReturn");
 		Assert.Equal(2, Advance());
+	}
+
+	[Fact]
+	public void Stage15TheEntranceKeyOpensTheDoorThenTheFireBurns() {
+		Load("Stage15");
+		Advance();
+		Tap("OpenEntranceDoor:entranceDoor");
+		Assert.True(Shown("entranceDoor"));
+		UseItem("st10_key_2", "OpenEntraceKey:entranceKey");
+		Tap("OpenEntranceDoor:entranceDoor");
+		Assert.True(Shown("burnBg1") && !Shown("entranceDoor"));
+		Assert.False(Shown("fire") || Shown("burnBg0"));
+		Call("Stage15.BurnEffet");
+		Assert.True(Shown("fire") && Shown("burnBg2"));
+		Assert.Equal(1f, Colour("eventPicture1").a);
 	}
 
 	[Fact]

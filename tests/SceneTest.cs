@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,7 @@ public class SceneTest : Play {
 		Call("HappyEndManager.AdbanceText");
 		Assert.False(Shown("adbance"));
 		Assert.True(Tappable("btns0"));
+		Assert.Subset(new HashSet<string>(screen), new HashSet<string> { "picture1 visible", "lastText visible", "logo0 visible", "logo1 visible", "btnFrame visible" });
 		Call("HappyEndManager.GotoTitle");
 		Assert.Equal("Title", Scene);
 	}
@@ -36,12 +38,12 @@ public class SceneTest : Play {
 		Load("Ending");
 		Call("Ending.FadeText");
 		Assert.True(Tappable("adbanceBtn"));
-		Obj("bgCastleTown").GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0);
 		Call("Ending.FadeInCastleTown");
-		Assert.Equal(1f, Colour("bgCastleTown").a);
+		Assert.Contains("bgCastleTown visible", screen);
 		Assert.False(Tappable("resultBtns0"));
 		Call("Ending.FadeInAllClear");
 		Assert.True(Tappable("resultBtns0"));
+		Assert.Subset(new HashSet<string>(screen), new HashSet<string> { "resultBg visible", "resultBtns0 visible" });
 		Assert.Equal(0f, Colour("edText").a);
 		Call("Ending.OnPressHomeBtn");
 		Assert.Equal("Title", Scene);
@@ -57,6 +59,32 @@ public class SceneTest : Play {
 		Assert.Equal("No one came.", Text("text"));
 		Assert.False(Shown("adbance"));
 		Assert.True(Tappable("btns0"));
+		Assert.Subset(new HashSet<string>(screen), new HashSet<string> { "logo visible", "btnFrame visible" });
+	}
+
+	[Fact]
+	public void ACallHandsItsValueAsAnIntAFloatOrText() {
+		Load("BadEnd");
+		Assert.True(Harness.Call("BadEndManager.InputCenterText", "Hello"));
+		Assert.Equal("Hello", Text("centerText"));
+		Assert.True(Harness.Call("BadEndManager.MoveEye", "20"));
+		Assert.Equal(-20f, Obj("eye1").transform.localPosition.y);
+		Assert.True(Shown("adbance"));
+		Load("Stage15");
+		Assert.Equal(0f, Colour("eventPicture1").a);
+		Assert.True(Harness.Call("Stage15.ChangeEventPicture", "1"));
+		Assert.Equal(1f, Colour("eventPicture1").a);
+	}
+
+	[Fact]
+	public void AScriptErrorIsPrintedAndThePlayGoesOn() {
+		Load("Stage4");
+		Advance();
+		Tap("MirrorEvent:mirror");
+		Advance();
+		Tap("MirrorEvent:mirror", "VolgSerif:volg");
+		Assert.Contains("error: Index was outside the bounds of the array.", screen);
+		Assert.Equal("Who are you?", Text("wordsText"));
 	}
 
 	[Fact]
