@@ -75,6 +75,8 @@ public class Stage1 : GameManager {
 		btnManager.InVaildBtns();
 		serifManager.Character[0].InVisible();
 		serifManager.Face[0].InVisible();
+		serifManager.Character[0].SetActive(true);
+		serifManager.Face[0].SetActive(true);
 		StartCoroutine(MyEffect.AlphaFade(serifManager.Character[0], 0.8f, 255));
 		yield return StartCoroutine(MyEffect.AlphaFade(serifManager.Face[0], 0.8f, 255));
 

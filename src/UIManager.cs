@@ -248,12 +248,14 @@ public partial class UIManager : Singleton<UIManager> {
 	#endregion Joint
 	#region GoScreen
 	/// <summary>
-	/// The cover sprite turns opaque black before the screenchenge check, so repeat calls still
-	/// darken the screen. The next scene loads only when the joint object is active; otherwise the
-	/// flag is set and later calls do nothing.
+	/// Does nothing until the joint object is active. The cover sprite then turns opaque black
+	/// before the screenchenge check, so repeat calls still darken the screen.
 	/// </summary>
 	public void Next_Secene() {
 		GameObject JO = inActivs[1];
+		if (!JO.activeSelf) {
+			return;
+		}
 		fadeAnime.SetActive (true);
 		fadeAnime.color = new Color (0, 0, 0, 1f);
 

@@ -42,6 +42,17 @@ public class GameTest : Play {
 	}
 
 	[Fact]
+	public void TheIllustrationFadesOutAndBackIn() {
+		Load("Stage1");
+		Advance();
+		Call("Stage1.IlnesFadeOut");
+		Assert.False(Shown("character0") || Shown("face0"));
+		Call("Stage1.IlnesFadeIn");
+		Assert.True(Shown("character0") && Shown("face0"));
+		Assert.Equal(1f, Colour("face0").a);
+	}
+
+	[Fact]
 	public void NoTapGetsThroughTheDefenceLayer() {
 		Load("Stage1");
 		Advance();
@@ -184,6 +195,10 @@ public class GameTest : Play {
 		Obj("inActivs1").SetActive(false);
 		Call("UIManager.Next_Secene");
 		Assert.Equal("Stage1", Scene);
+		Assert.Equal(0f, Colour("fadeAnime").a);
+		Obj("inActivs1").SetActive(true);
+		Call("UIManager.Next_Secene");
+		Assert.Equal("Stage2", Scene);
 	}
 
 	[Fact]
