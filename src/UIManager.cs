@@ -263,11 +263,8 @@ public partial class UIManager : Singleton<UIManager> {
 			return;
 		} else {
 			screenchenge = true;
-
-			if (JO.activeSelf) {
-				JO.SetActive (false);
-				Application.LoadLevel (Application.loadedLevel + 1);
-			}
+			JO.SetActive (false);
+			Application.LoadLevel (Application.loadedLevel + 1);
 		}
 	}
 	/// <summary>
