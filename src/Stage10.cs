@@ -54,7 +54,7 @@ public partial class Stage10 : GameManager
     {
         // SequenceEqual compares order and length, so a code with the right digits in the wrong
         // order fails.
-        if(System.Linq.Enumerable.SequenceEqual(tenkeyAnswer, tapTenkeyCount))
+        if(tenkeyAnswer.SequenceEqual(tapTenkeyCount))
         {
             MatchTenkey();
         }

@@ -41,7 +41,7 @@ public partial class Stage12 : GameManager
     
     protected override void AnswerCheckForTenkey()
     {
-        if(System.Linq.Enumerable.SequenceEqual(tenkeyAnswer, tapTenkeyCount))
+        if(tenkeyAnswer.SequenceEqual(tapTenkeyCount))
         {
             MatchTenkey();
         }

@@ -31,7 +31,7 @@ public class Stage14 : GameManager
     
     protected override void AnswerCheckForTenkey()
     {
-        if(System.Linq.Enumerable.SequenceEqual(tenkeyAnswer, tapTenkeyCount))
+        if(tenkeyAnswer.SequenceEqual(tapTenkeyCount))
         {
             MatchTenkey();
         }

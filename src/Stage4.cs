@@ -67,7 +67,7 @@ public class Stage4:GameManager {
 			return;
 		// This needs the mirror checked, the hint event finished and no earlier notice; the window
 		// then flashes only once.
-		StartCoroutine(Singleton<Effect>.Instance.OnceFlushEffect(announsLight,0.4f,0.6f));
+		StartCoroutine(Effect.Instance.OnceFlushEffect(announsLight,0.4f,0.6f));
 		isAnnounsedWindow = true;
 	}
 	//説得ストーリー条件
@@ -164,7 +164,7 @@ public class Stage4:GameManager {
 		}else if(volgEventCount==5) {
 			// At line 5 the screen fades into room 5, and the callback calls this method again to
 			// show the next line once the move is done.
-			StartCoroutine(Singleton<Effect>.Instance.FadingMoveRoom(btnManager.StateNo,5,()=>{VolgEventSerif();}));
+			StartCoroutine(Effect.Instance.FadingMoveRoom(btnManager.StateNo,5,()=>{VolgEventSerif();}));
 		}else if(volgEventCount==GetSerifLength(1)) {
 			setModeForGimmic = OnUpSerif.On;
 			serifManager.DisabledAdbanceBtn();

@@ -81,7 +81,7 @@ public class Stage5 : GameManager {
 		// so later calls only mark the key as held.
 		if (!isEndEvent) {
 			if (ConverSation == null) {
-				ConverSation = new System.Action(GetKeyEvent);
+				ConverSation = GetKeyEvent;
 			}
 
 			ConverSation();
@@ -146,7 +146,7 @@ public class Stage5 : GameManager {
 		// A pending conversation already in ConverSation takes priority over the hint, so the hint
 		// does not break into a running sequence.
 		if (ConverSation == null) {
-			ConverSation = new System.Action(FolmeedHintSerif);
+			ConverSation = FolmeedHintSerif;
 		}
 		ConverSation();
 	}

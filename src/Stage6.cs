@@ -67,7 +67,7 @@ public class Stage6 : GameManager {
 	//--- 2回目以降の画面タッチセリフ ---/オーギィ
 	protected override void FolmeedSerif() {
 		if (ConverSation == null) {
-			ConverSation = new System.Action(FolmeedOneSerif);
+			ConverSation = FolmeedOneSerif;
 		}
 		ConverSation();
 	}

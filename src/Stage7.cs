@@ -143,7 +143,7 @@ public partial class Stage7: GameManager {
 		// Same pattern as the start dialogue: step 0 enters the mode, and the step equal to
 		// GetSerifLength(4) leaves it.
 		if (solcieEventCount == 0) {
-			ConverSation = new System.Action(SolcieEvent);
+			ConverSation = SolcieEvent;
 			setModeForGimmic = OnUpSerif.OFF;
 			serifManager.EnableUpSerif(string.Empty, GameTextData.CharaName.O_gami);
 			serifManager.EnabledAdbanceBtn();
@@ -195,9 +195,9 @@ public partial class Stage7: GameManager {
 		if (isPassHat) {
 			// The handler is replaced on every tap, so a pending conversation is dropped in favour
 			// of the state-based line.
-			ConverSation = new System.Action(AfterEventSerif);
+			ConverSation = AfterEventSerif;
 		} else {
-			ConverSation = new System.Action(VolgOneSerif);
+			ConverSation = VolgOneSerif;
 		}
 		
 		if (ConverSation != null) ConverSation();
@@ -216,9 +216,9 @@ public partial class Stage7: GameManager {
 	//2回目以降のフォルミードの画面タッチセリフ
 	protected override void FolmeedSerif() {
 		if (isPassHat) {
-			ConverSation = new System.Action(AfterEventSerif);
+			ConverSation = AfterEventSerif;
 		} else if(itemManager.UseItemCheck("chara_hat")) {//ストーリーを進めるために必要かどうか
-			ConverSation = new System.Action(PassHatEvent);
+			ConverSation = PassHatEvent;
 		}
 		if (ConverSation != null) ConverSation();
 	}

@@ -82,7 +82,7 @@ public partial class Stage8 : GameManager {
 	//ソルデの調べたセリフ
 	protected override void SolcieSerif() {
 		//ヒント
-		ConverSation = new System.Action(SolcieHint);
+		ConverSation = SolcieHint;
 		ConverSation();
 	}
 

@@ -111,7 +111,7 @@ public partial class Stage9 : GameManager {
 	//ソルデの調べたセリフ
 	protected override void SolcieSerif() {
 		//ヒント
-		ConverSation = new System.Action(SolcieHint);
+		ConverSation = SolcieHint;
 		ConverSation();
 	}
 	

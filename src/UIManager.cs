@@ -50,7 +50,7 @@ public partial class UIManager : Singleton<UIManager> {
 	[SerializeField] private UIPanel announs;
 	[SerializeField] private UILabel announsText;
 	
-	public UnityEngine.GameObject[] InActivs {
+	public GameObject[] InActivs {
 		get { return this.inActivs; }
 	}
 	public tk2dSprite MapBtn {
