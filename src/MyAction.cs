@@ -1,9 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
-public static class MyAction
-{/// 何秒間だけcolliderをOFFに出来るか
-    /// _time 時間調整
+public static class MyAction {
+	/// 何秒間だけcolliderをOFFに出来るか
+	/// _time 時間調整
 	public static IEnumerator OneTimeColliderOff(Transform _hit, float _time = 1.0f) {
 		// The caller must hold a collider on _hit. The collider is switched back on after _time
 		// seconds (1 by default), even if it was already off when the call began.
@@ -46,8 +46,6 @@ public static class MyAction
 	public static IEnumerator Move_Y(UI2DSprite _sprite, float _time, float _moveValue, System.Action cb = null) {
 		float pos = 0f;
 		float addTime = 0f;
-		// startA is read but never used in this method.
-		float startA = _sprite.color.a;
 		Vector3 orignPos = _sprite.transform.localPosition;
 		float startPos = _sprite.transform.localPosition.y;
 		
