@@ -53,7 +53,7 @@ public class Stage3:GameManager {
 		// The tap count wraps from 11 back to 0, so it always indexes the 12 angles of 30 degrees;
 		// for example, 3 taps rotates the hand by -90.
 		tapCount[0]++;
-		if(tapCount[0]==12)
+		if(tapCount[0]==angle.Length)
 			tapCount[0] = 0;
 		// The angle is negated because a positive Z rotation turns the hand counter-clockwise.
 		clockPin[0].transform.localRotation = Quaternion.Euler(0,0,-angle[tapCount[0]]);
@@ -62,7 +62,7 @@ public class Stage3:GameManager {
 	//長針
 	void MoveLongPin() {
 		tapCount[1]++;
-		if(tapCount[1]==12)
+		if(tapCount[1]==angle.Length)
 			tapCount[1] = 0;
 		clockPin[1].transform.localRotation = Quaternion.Euler(0, 0, -angle[tapCount[1]]);
 		AnswerChecker();
