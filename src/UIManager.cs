@@ -242,8 +242,7 @@ public partial class UIManager : Singleton<UIManager> {
 
 	#region Joint
 	public void ShowJoint() {
-		GameObject JO = inActivs[1];
-		JO.SetActive(true);
+		inActivs[1].SetActive(true);
 	}
 	#endregion Joint
 	#region GoScreen
@@ -252,8 +251,8 @@ public partial class UIManager : Singleton<UIManager> {
 	/// before the screenchenge check, so repeat calls still darken the screen.
 	/// </summary>
 	public void Next_Secene() {
-		GameObject JO = inActivs[1];
-		if (!JO.activeSelf) {
+		GameObject joint = inActivs[1];
+		if (!joint.activeSelf) {
 			return;
 		}
 		fadeAnime.SetActive (true);
@@ -263,7 +262,7 @@ public partial class UIManager : Singleton<UIManager> {
 			return;
 		} else {
 			screenchenge = true;
-			JO.SetActive (false);
+			joint.SetActive (false);
 			Application.LoadLevel (Application.loadedLevel + 1);
 		}
 	}
@@ -272,14 +271,14 @@ public partial class UIManager : Singleton<UIManager> {
 	/// active.
 	/// </summary>
 	public void Retry_Secene() {
-		GameObject JO = inActivs[1];
+		GameObject joint = inActivs[1];
 		fadeAnime.SetActive (true);
 		fadeAnime.color = new Color (0, 0, 0, 1f);
 		if (screenchenge) {
 			return;
 		}
-		if (JO != null && JO.activeSelf == true) {
-			JO.SetActive (false);
+		if (joint != null && joint.activeSelf) {
+			joint.SetActive (false);
 		}
 		screenchenge = true;
 		Application.LoadLevel (Application.loadedLevel);
@@ -301,7 +300,7 @@ public partial class UIManager : Singleton<UIManager> {
 			StartCoroutine(MyEffect.AlphaFade(fadeAnime, 0.8f, 255, () => {
 				Application.LoadLevel (SeceneName);
 			}));
-		} else if (fadeAnime == null) {
+		} else {
 			Application.LoadLevel (SeceneName);
 		}
 	}
