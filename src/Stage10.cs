@@ -208,7 +208,7 @@ public partial class Stage10 : GameManager
     protected override void FolmeedSerif()
     {
         // The Folmeed talk unlocks only after the Volg talk has finished and plays once.
-        if(isEndVolgEvent && !isEndFolEvent)    ConverSation = FolmeedEvnet;
+        if(isEndVolgEvent && !isEndFolEvent)    ConverSation = FolmeedEvent;
         if(ConverSation != null) ConverSation();
     }
     
@@ -224,7 +224,7 @@ public partial class Stage10 : GameManager
     {
     }
     
-    private void FolmeedEvnet()
+    private void FolmeedEvent()
     {
         string serif = LoadStageConversation(2 , folEventCount);
         CharaName chara = LoadStageConversationChara(2 , folEventCount);

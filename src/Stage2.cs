@@ -52,8 +52,8 @@ public partial class Stage2:GameManager {
 	}
 	//上の足場を90度回す
 	void TurnStepMat() {
-		Vector3 z = upMat.transform.eulerAngles;
-		upMat.transform.localRotation = Quaternion.Euler(0,0, z.z + 90f);
+		Vector3 angles = upMat.transform.eulerAngles;
+		upMat.transform.localRotation = Quaternion.Euler(0,0, angles.z + 90f);
 	}
 	//持ち手を表示する行為
 	void GetHandle() {

@@ -75,9 +75,9 @@ public partial class Stage9 : GameManager {
 		
 		// The pin index is taken from the tapped object, and the pin is turned a quarter turn (90
 		// degrees) to show it has been pulled.
-		int num = MyEffect.GetObjectNo(_hit, 3);
-		Vector3 z = pin[num].transform.eulerAngles;
-		pin[num].transform.localRotation = Quaternion.Euler(0,0, z.z + 90f);
+		int pinNo = MyEffect.GetObjectNo(_hit, 3);
+		Vector3 angles = pin[pinNo].transform.eulerAngles;
+		pin[pinNo].transform.localRotation = Quaternion.Euler(0,0, angles.z + 90f);
 		// Disabling each pin's collider keeps one pin from counting twice toward the total.
 		MyExtention.InVailCollider(_hit);//画鋲クリックを不可
 		
